@@ -45,6 +45,14 @@ namespace BarcodeReader_Sample
 			InitializeComponent();
 		}
 
+		/// <summary>
+		/// The main entry point for the application.
+		/// </summary>
+		static void Main()
+		{
+			Application.Run(new Form1());
+		}
+
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
 			int index;
@@ -116,14 +124,14 @@ namespace BarcodeReader_Sample
 		}
 
 		/// <summary>
-		/// Shows every notification, but keeps barcode text only for READ_SUCCESS, so a stale code
+		/// Shows every notification, but keeps barcode text only for RECEIVE_BARCODE, so a stale code
 		/// never stays beside a later event.
 		/// </summary>
 		private void BCR_NotifyEventHandler(object sender, SYSCTL.NotifyEventArgs e){
 			textBox_NotifyEvent.Text = e.NotifyEvent.ToString();
 			// Any other event clears the barcode box, so an empty box means the last event was not
 			// a successful read.
-			if(e.NotifyEvent == NotifyCodes.EA822_Bcr_Event.READ_SUCCESS){
+			if(e.NotifyEvent == NotifyEventType.RECEIVE_BARCODE){
 				textBox_BarcodeData.Text = e.BarcodeData;
 			}
 			else

@@ -22,6 +22,20 @@ namespace SYSCTL
 		F4_Key	= 0x73
 	}
 
+	/// <summary>
+	/// These match the standard Windows virtual-key codes of a few keys a handheld keypad has.
+	/// </summary>
+	public enum VKCode : uint
+	{
+		BACK_Key	= 0x08,
+		TAB_Key		= 0x09,
+		ENTER_Key	= 0x0D,
+		ESCAPE_Key	= 0x1B,
+		SPACE_Key	= 0x20,
+		UP_Key		= 0x26,
+		DOWN_Key	= 0x28
+	}
+
 	public enum BootMode:uint
 	{
 		COLD_BOOT_INIT				= 0x00,
@@ -41,6 +55,38 @@ namespace SYSCTL
 		STOP_SCAN					= 0xBC02,
 		RECEIVE_BARCODE				= 0xBC03,
 		SCAN_FAILED					= 0xBC04
+	}
+
+	/// <summary>
+	/// Values are sent to the device as a byte, in the order of the sample's vibrator combo box.
+	/// </summary>
+	public enum VibratorState:uint
+	{
+		Disable					= 0x00,
+		Short					= 0x01,
+		Two_Short				= 0x02,
+		Long					= 0x03
+	}
+
+	/// <summary>
+	/// The byte sent to the device is the terminating character itself; NONE sends 0.
+	/// </summary>
+	public enum TermCharType:uint
+	{
+		ENTER					= 0x0D,
+		SPACE					= 0x20,
+		TAB						= 0x09,
+		NONE					= 0x00
+	}
+
+	/// <summary>
+	/// Where a read barcode is delivered, sent to the device as a byte: typed as key strokes into
+	/// the focused control, or only kept for the program to fetch after the notify message.
+	/// </summary>
+	public enum OutputModeType:uint
+	{
+		KEYBOARD				= 0x00,
+		MESSAGE					= 0x01
 	}
 
 	public enum BKLMode:uint

@@ -268,11 +268,11 @@ namespace SYSCTL
 		{
 			char[] pFileName = new char[MAX_PATH];
 			if (FileName.Length != 0)
-				pFileName = FileName.ToCharArray();
+				FileName.CopyTo(0, pFileName, 0, FileName.Length);
 
 			char[] pParameters = new char[MAX_PATH];
 			if (Parameters.Length != 0)
-				pParameters = Parameters.ToCharArray();
+				Parameters.CopyTo(0, pParameters, 0, Parameters.Length);
 
 			return SysSetFxKeyPrograms((uint)KeyCode, pFileName , pParameters);
 		}
@@ -326,7 +326,9 @@ namespace SYSCTL
 		/// </summary>
 		public bool SetBootProgram(BootMode Mode, int LoadPriority, string ProgramFile)
 		{
-			return SysSetBootProgram((uint)Mode,LoadPriority,ProgramFile.ToCharArray());
+			char[] pProgramFile = new char[MAX_PATH];
+			ProgramFile.CopyTo(0, pProgramFile, 0, ProgramFile.Length);
+			return SysSetBootProgram((uint)Mode,LoadPriority,pProgramFile);
 		}
 	}  // end of Boot
 
@@ -491,7 +493,7 @@ namespace SYSCTL
 			set {
 				char[] prefix = new char[MAX_PATH];
 				if (value.Length != 0)
-                    prefix = value.ToCharArray();
+                    value.CopyTo(0, prefix, 0, value.Length);
 				BCSetPrefix(prefix); }
 		}
 
@@ -508,7 +510,7 @@ namespace SYSCTL
 			set {
 				char[] suffix = new char[MAX_PATH];
 				if (value.Length != 0)
-                    suffix = value.ToCharArray();
+                    value.CopyTo(0, suffix, 0, value.Length);
 				BCSetSuffix(suffix); }
 		}
 
