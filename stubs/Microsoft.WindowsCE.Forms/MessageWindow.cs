@@ -1,7 +1,6 @@
 // Stand-in for the .NET Compact Framework's Microsoft.WindowsCE.Forms (MessageWindow and Message),
 // which exists only on Windows CE. Setting Text registers the window under that name with the
 // native SYSCTL.DLL stand-in (stubs/SYSCTL), which delivers the messages it posts to WndProc.
-using System;
 using System.Runtime.InteropServices;
 
 namespace Microsoft.WindowsCE.Forms

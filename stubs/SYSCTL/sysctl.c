@@ -92,7 +92,7 @@ static BOOL get_text(const char *name, WCHAR *out, size_t size)
 
 static BOOL set_text(const char *name, const WCHAR *in)
 {
-	char text[MAX_PATH * 3];
+	char text[MAX_PATH * 3 + 4];
 	to_utf8(in, text, sizeof text);
 	store(name, text);
 	return TRUE;
