@@ -256,6 +256,8 @@ namespace SYSCTL.Tests
 			BarcodeReader reader = new BarcodeReader();
 			reader.Prefix = "ABCDEFGH";
 			Assert.Equal("ABCDEFGH", reader.Prefix);
+			reader.Suffix = "12345678";
+			Assert.Equal("12345678", reader.Suffix);
 			Assert.True(new Boot().SetBootProgram(BootMode.SLEEP_RESUME_INIT, 3, @"\Windows\app.exe"));
 			Assert.Equal(@"\Windows\app.exe", new Boot().GetBootProgram(BootMode.SLEEP_RESUME_INIT, 3));
 		}

@@ -118,13 +118,24 @@ namespace SYSCTL.Tests
 			LibraryTests.Given("BCR_PREFIX", "<");
 			LibraryTests.Given("BCR_SUFFIX", ">");
 			LibraryTests.Given("BARCODES", "111;222");
-			using (Form1 form = Show())
+			using (SYSCTL.BarcodeReader reader = new SYSCTL.BarcodeReader())
 			{
-				Click(form, "button_StartScan");
-				Assert.Equal("RECEIVE_BARCODE", Find<TextBox>(form, "textBox_NotifyEvent").Text);
-				Assert.Equal("<111>", Find<TextBox>(form, "textBox_BarcodeData").Text);
-				Click(form, "button_StartScan");
-				Assert.Equal("<222>", Find<TextBox>(form, "textBox_BarcodeData").Text);
+				string seen = "";
+				reader.NotifyEventHandler += delegate(object sender, NotifyEventArgs e)
+				{
+					seen += e.NotifyEvent + " ";
+				};
+				using (Form1 form = Show())
+				{
+					Click(form, "button_StartScan");
+					Assert.Equal("RECEIVE_BARCODE", Find<TextBox>(form, "textBox_NotifyEvent").Text);
+					Assert.Equal("<111>", Find<TextBox>(form, "textBox_BarcodeData").Text);
+					Click(form, "button_StartScan");
+					Assert.Equal("<222>", Find<TextBox>(form, "textBox_BarcodeData").Text);
+				}
+				// The closed form's reader is released, so the reader opened before it is told again.
+				reader.StartScan();
+				Assert.Equal("START_SCAN SCAN_FAILED ", seen);
 			}
 		}
 

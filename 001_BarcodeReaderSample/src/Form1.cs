@@ -251,6 +251,11 @@ namespace BarcodeReader_Sample
 				{
 					components.Dispose();
 				}
+				if (BCR != null)
+				{
+					BCR.NotifyEventHandler -= new SYSCTL.BarcodeReader.BCRNotifyEventHandler(BCR_NotifyEventHandler);
+					BCR.Dispose();
+				}
 			}
 			base.Dispose( disposing );
 		}

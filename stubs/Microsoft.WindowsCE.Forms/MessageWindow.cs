@@ -1,6 +1,7 @@
 // Stand-in for the .NET Compact Framework's Microsoft.WindowsCE.Forms (MessageWindow and Message),
 // which exists only on Windows CE. Setting Text registers the window under that name with the
-// native SYSCTL.DLL stand-in (stubs/SYSCTL), which delivers the messages it posts to WndProc.
+// native SYSCTL.DLL stand-in (stubs/SYSCTL), which delivers the messages it posts to WndProc until
+// Dispose destroys the window.
 using System.Runtime.InteropServices;
 
 namespace Microsoft.WindowsCE.Forms
@@ -21,6 +22,8 @@ namespace Microsoft.WindowsCE.Forms
 		private delegate void MessageCallback(int Msg);
 		[DllImport("SYSCTL", CharSet = CharSet.Unicode)]
 		private static extern void StubRegisterWindow(string Name, MessageCallback Callback);
+		[DllImport("SYSCTL")]
+		private static extern void StubDestroyWindow(MessageCallback Callback);
 
 		/// <summary>
 		/// Kept here so the callback lives as long as the window.
@@ -33,11 +36,16 @@ namespace Microsoft.WindowsCE.Forms
 		}
 
 		/// <summary>
-		/// The window's name; a later window with the same name takes the name over.
+		/// The window's name; of the live windows with the same name, the newest gets the messages.
 		/// </summary>
 		public string Text
 		{ set {
 				StubRegisterWindow(value, callback);  }
+		}
+
+		public void Dispose()
+		{
+			StubDestroyWindow(callback);
 		}
 
 		private void Receive(int Msg)

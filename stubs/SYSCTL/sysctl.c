@@ -3,7 +3,7 @@
  * It is no device: each named value lives in the environment variable SYSCTL_<name>, which gives
  * its starting content; a Set call stores its value there for the life of the process, and a value
  * never given makes its Get call return FALSE with zeroed outputs. Actions print one line to
- * standard error. The scanner posts its notifications to the window registered as "BCRNotifyWnd"
+ * standard error. The scanner posts its notifications to the newest live window named "BCRNotifyWnd"
  * by the Microsoft.WindowsCE.Forms stand-in.
  */
 #include <stdint.h>
@@ -237,25 +237,45 @@ BOOL SysSetBootProgram(unsigned mode, int priority, const WCHAR *file)
 }
 
 /* Barcode reader */
-static MessageCallback bcr_window;
+/* Live windows named "BCRNotifyWnd", newest first: the scanner posts to the newest. */
+struct window { MessageCallback callback; struct window *next; };
+static struct window *bcr_windows;
 static int last_event = NO_EVENT;
 static WCHAR last_barcode[MAX_BARCODE];
 static BOOL have_barcode;
 
-/* The Microsoft.WindowsCE.Forms stand-in names its windows here; a later one takes the name over. */
+/* The Microsoft.WindowsCE.Forms stand-in destroys its windows here. */
+void StubDestroyWindow(MessageCallback callback)
+{
+	struct window **at = &bcr_windows;
+	while (*at && (*at)->callback != callback)
+		at = &(*at)->next;
+	if (*at) {
+		struct window *gone = *at;
+		*at = gone->next;
+		free(gone);
+	}
+}
+
+/* The Microsoft.WindowsCE.Forms stand-in names its windows here. */
 void StubRegisterWindow(const WCHAR *name, MessageCallback callback)
 {
 	char text[64];
 	to_utf8(name, text, sizeof text);
-	if (strcmp(text, "BCRNotifyWnd") == 0)
-		bcr_window = callback;
+	StubDestroyWindow(callback);
+	if (strcmp(text, "BCRNotifyWnd") == 0) {
+		struct window *added = malloc(sizeof *added);
+		added->callback = callback;
+		added->next = bcr_windows;
+		bcr_windows = added;
+	}
 }
 
 static void post(int event)
 {
 	last_event = event;
-	if (bcr_window)
-		bcr_window(WM_BCR_NOTIFY);
+	if (bcr_windows)
+		bcr_windows->callback(WM_BCR_NOTIFY);
 }
 
 GET_NUM(BOOL, BCGetPower, "BCR_POWER")

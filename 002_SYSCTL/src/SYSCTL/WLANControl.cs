@@ -384,7 +384,7 @@ namespace SYSCTL
 	/// Barcode scanner settings and scan control. Scan results arrive as NotifyEventHandler events,
 	/// raised when the hidden message window receives the notify message.
 	/// </summary>
-	public class BarcodeReader
+	public class BarcodeReader : IDisposable
 	{
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool BCGetPower(out bool EnablePower);
@@ -529,6 +529,12 @@ namespace SYSCTL
 
 		public bool StopScan()
 		{ return BCStopScan();}
+
+		/// <summary>
+		/// Destroys the message window, so this reader gets no more notifications.
+		/// </summary>
+		public void Dispose()
+		{ barcodeMsgWnd.Dispose();}
 
 		public delegate void BCRNotifyEventHandler(object sender,NotifyEventArgs e);
 		public event BCRNotifyEventHandler NotifyEventHandler;
