@@ -23,7 +23,7 @@ namespace SYSCTL
 		{ get {
 				uint cur_state;
 				SysGetWLANPower(out cur_state);
-				if ((uint)1 == cur_state)
+				if (1 == cur_state)
 					return true;
 				else
 					return false;  }
@@ -32,9 +32,9 @@ namespace SYSCTL
 				uint new_state;
 				// The native call takes 1 for on and 0 for off, never any other value.
 				if (value)
-					new_state = (uint)1;
+					new_state = 1;
 				else
-					new_state = (uint)0;
+					new_state = 0;
 				SysSetWLANPower(new_state);  }
 		}
 
@@ -198,8 +198,7 @@ namespace SYSCTL
 			 set {
 				// The enum is uint but the native call takes a byte, so only the low 8 bits are
 				// sent; the defined modes 0 to 3 fit.
-				byte InputMode = (byte)value;
-				SysSetKBDInputMode(InputMode);  }
+				SysSetKBDInputMode((byte)value);  }
 		}
 
 		/// <summary>
@@ -207,14 +206,12 @@ namespace SYSCTL
 		/// </summary>
 		public bool GetKeypadState(VKCode KeyCode,ref bool LockState)
 		{
-			uint uskeycode = (uint)KeyCode;
-			return SysGetKeypadState(uskeycode,ref LockState);
+			return SysGetKeypadState((uint)KeyCode,ref LockState);
 		}
 
 		public bool SetKeypadState(VKCode KeyCode,bool LockState)
 		{
-			uint uskeycode = (uint)KeyCode;
-			return SysSetKeypadState(uskeycode,LockState);
+			return SysSetKeypadState((uint)KeyCode,LockState);
 		}
 	}  // end of KeypadControl
 	
@@ -352,7 +349,7 @@ namespace SYSCTL
 		{ get {
 				uint cur_state;
 				SysGetBluetoothPower(out cur_state);
-				if ((uint)1 == cur_state)
+				if (1 == cur_state)
 					return true;
 				else
 					return false;  }
@@ -360,9 +357,9 @@ namespace SYSCTL
 			set {
 				uint new_state;
 				if (value)
-					new_state = (uint)1;
+					new_state = 1;
 				else
-					new_state = (uint)0;
+					new_state = 0;
 				SysSetBluetoothPower(new_state);  }
 		}
 
@@ -449,8 +446,7 @@ namespace SYSCTL
 				return (VibratorState)VibModeState;  }
 
 			set {
-				byte VibModeState = (byte)value;
-				BCSetVibratorState(VibModeState);  }
+				BCSetVibratorState((byte)value);  }
 		}
 
 		public OutputModeType OutputMode
@@ -460,8 +456,7 @@ namespace SYSCTL
 				return (OutputModeType)OutMode;  }
 
 			set {
-				byte OutMode = (byte)value;
-				BCSetOutputMode(OutMode);  }
+				BCSetOutputMode((byte)value);  }
 		}
 
 		public TermCharType TerminalChar
@@ -471,8 +466,7 @@ namespace SYSCTL
 				return (TermCharType)TermChar;  }
 			
 			set {
-				byte TermChar = (byte)value;
-				BCSetTerminalChar(TermChar); }
+				BCSetTerminalChar((byte)value); }
 		}
 
 		/// <summary>
@@ -555,7 +549,6 @@ namespace SYSCTL
 				eventargs.GetBarcodeData();
 
 			   NotifyEventHandler(this,eventargs);
-			   eventargs = null;
 			   // Forces a collection after every notification, so each scan pays that cost on the
 			   // UI thread.
 			   GC.Collect();
@@ -630,8 +623,7 @@ namespace SYSCTL
 
 		protected override void WndProc(ref Microsoft.WindowsCE.Forms.Message m)
 		{
-			int Msg = m.Msg;
-			if (Msg == WM_BCR_NOTIFY)
+			if (m.Msg == WM_BCR_NOTIFY)
 				callback();
 
 			// Every message, including the notify one, still goes to the base handler.
@@ -859,8 +851,7 @@ namespace SYSCTL
 				return (VibratorState)state;  }
 		
 			  set {
-				byte state = (byte)value;
-				SysSetVibratorState(state);  }		
+				SysSetVibratorState((byte)value);  }		
 		}
 
 		/// <summary>
