@@ -71,7 +71,7 @@ namespace SYSCTL
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysGetFirmwareVersion(char[] FirmwareVersion);
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
-		private static extern bool SysGetConfigNumber(char[] pSerialNumber);
+		private static extern bool SysGetConfigNumber(char[] pConfigNumber);
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysGetSerialNumber(char[] pSerialNumber);
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
@@ -111,15 +111,15 @@ namespace SYSCTL
 
 		public string ConfigNumber
 		{get {
-				char[] pSNumber = new char[MAX_PATH];
-				if (!SysGetConfigNumber(pSNumber))
+				char[] pConfigNumber = new char[MAX_PATH];
+				if (!SysGetConfigNumber(pConfigNumber))
 					return string.Empty;
 
 				int i = 0;
-				while (0 != pSNumber[i]  &&  i < MAX_PATH)
+				while (0 != pConfigNumber[i]  &&  i < MAX_PATH)
 					i++;
 
-				return new string(pSNumber, 0, i);  }
+				return new string(pConfigNumber, 0, i);  }
 		}
 
 		public string SerialNumber
@@ -570,7 +570,7 @@ namespace SYSCTL
 		/// <summary>
 		/// Barcode data gets a 1024-char buffer, larger than the 260 used for names and paths.
 		/// </summary>
-		private const int MAX_PATH = 1024;
+		private const int MAX_BARCODE = 1024;
 		private string m_BarcodeData = "";
 
 		public string BarcodeData
@@ -590,10 +590,10 @@ namespace SYSCTL
 		/// </summary>
 		internal void GetBarcodeData()
 		{
-		  char[] pBarcodeData = new char[MAX_PATH];
+		  char[] pBarcodeData = new char[MAX_BARCODE];
 		  if(BCGetLastBarcode(pBarcodeData))
 		  {	int i = 0;
-			while (0 != pBarcodeData[i]  &&  i < MAX_PATH)
+			while (0 != pBarcodeData[i]  &&  i < MAX_BARCODE)
 				i++;
 
 			m_BarcodeData = new string(pBarcodeData, 0, i);
@@ -651,9 +651,9 @@ namespace SYSCTL
 
 		public int Value
 		{get {
-				byte tmp;
-				SysGetScreenBrightness(out tmp);
-				return (int)tmp;  }
+				byte brightness;
+				SysGetScreenBrightness(out brightness);
+				return brightness;  }
 
 			 set {
 				// Only values from 1 to 99 are applied; 0, 100 and anything outside that range are
