@@ -717,11 +717,11 @@ namespace SYSCTL
 		private static extern bool SysLaunchCPLProgram(byte LaunchProgram);
 		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysStartActiveSync();
-		[DllImport("SYSCTL", SetLastError = true)]
+		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysGetVibratorState(out byte state);
-		[DllImport("SYSCTL", SetLastError = true)]
+		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysSetVibratorState(byte state);
-		[DllImport("SYSCTL", SetLastError = true)]
+		[DllImport("SYSCTL.DLL", SetLastError = true)]
 		private static extern bool SysTriggerVibration();
  
 		/// <summary>
