@@ -56,8 +56,6 @@ namespace BarcodeReader_Sample
 		private void Form1_Load(object sender, System.EventArgs e)
 		{
 			int index;
-			TermCharType TermChar;
-			VibratorState Vibrator;
 
 			// The reader and its handler are set up before any control is touched, because the
 			// change handlers fired below use BCR.
@@ -68,11 +66,10 @@ namespace BarcodeReader_Sample
 			checkBox_EnablePower.Checked = BCR.EnablePower;
 
 			//TermianlChar
-			TermChar = BCR.TerminalChar;
 			// The indices here must match the item order added to comboBox_TerminalChar in
 			// InitializeComponent (ENTER, SPACE, TAB, NONE) and the reverse mapping in
 			// comboBox_TerminalChar_SelectedIndexChanged.
-			switch(TermChar)
+			switch(BCR.TerminalChar)
 			{
 				case TermCharType.ENTER:
 					index = 0;
@@ -97,10 +94,9 @@ namespace BarcodeReader_Sample
 			comboBox_TerminalChar.SelectedIndex = index;
 
 			//Vibrator
-			Vibrator = BCR.Vibrator;
 			// The indices must match the item order of comboBox_VibratorState (Disable, Short, Two
 			// Short, Long) and its handler's reverse mapping.
-			switch(Vibrator)
+			switch(BCR.Vibrator)
 			{
 				case VibratorState.Disable:
 					 index = 0;
